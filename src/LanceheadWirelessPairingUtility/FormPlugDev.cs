@@ -34,7 +34,7 @@ namespace WirelessDevicePairingUtility
             this.device = device;
             devindex = deviceindex;
         }
-        private void FormDongle_Load(object sender, EventArgs e)
+        private void FormPlugDev_Load(object sender, EventArgs e)
         {
 
             this.DoubleBuffered = true;
@@ -161,7 +161,7 @@ namespace WirelessDevicePairingUtility
             }
         }
 
-        void FormDongle_MouseDown(object sender, MouseEventArgs e)
+        void FormPlugDev_MouseDown(object sender, MouseEventArgs e)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace WirelessDevicePairingUtility
             }
         }
 
-        void FormDongle_MouseMove(object sender, MouseEventArgs e)
+        void FormPlugDev_MouseMove(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -229,12 +229,12 @@ namespace WirelessDevicePairingUtility
             }
         }
 
-        private void FormDongle_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormPlugDev_FormClosed(object sender, FormClosedEventArgs e)
         {
         }
 
 
-        private void FormDongle_Shown(object sender, EventArgs e)
+        private void FormPlugDev_Shown(object sender, EventArgs e)
         {
             while (labelHeader.Width > Width - 130)
             {
@@ -618,8 +618,8 @@ namespace WirelessDevicePairingUtility
             this.labelHeader.Size = new System.Drawing.Size(368, 22);
             this.labelHeader.TabIndex = 5;
             this.labelHeader.Text = "IXTELIN MANO'WAR FIRMWARE UPDATER";
-            this.labelHeader.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseDown);
-            this.labelHeader.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseMove);
+            this.labelHeader.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseDown);
+            this.labelHeader.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseMove);
             // 
             // labelpluginDevice
             // 
@@ -631,8 +631,8 @@ namespace WirelessDevicePairingUtility
             this.labelpluginDevice.Size = new System.Drawing.Size(394, 36);
             this.labelpluginDevice.TabIndex = 6;
             this.labelpluginDevice.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.labelpluginDevice.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseDown);
-            this.labelpluginDevice.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseMove);
+            this.labelpluginDevice.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseDown);
+            this.labelpluginDevice.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseMove);
             // 
             // backgroundWorkerPairing
             // 
@@ -749,11 +749,11 @@ namespace WirelessDevicePairingUtility
             this.Name = "FormPlugDev";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "FormDongle";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormDongle_FormClosed);
-            this.Load += new System.EventHandler(this.FormDongle_Load);
-            this.Shown += new System.EventHandler(this.FormDongle_Shown);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseDown);
-            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormDongle_MouseMove);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormPlugDev_FormClosed);
+            this.Load += new System.EventHandler(this.FormPlugDev_Load);
+            this.Shown += new System.EventHandler(this.FormPlugDev_Shown);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseDown);
+            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.FormPlugDev_MouseMove);
             this.ResumeLayout(false);
             this.PerformLayout();
 
