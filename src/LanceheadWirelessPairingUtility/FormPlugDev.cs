@@ -341,7 +341,7 @@ namespace WirelessDevicePairingUtility
         private void backgroundWorkerPairing_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             e.Result = 0;
-            int ii = 0, sndcnt = 0;
+            int readcnt = 0, sndcnt = 0;
             bool pairsucc = false;
             if (Common.updateInfo.GetPID(1) == "0904")
             {
@@ -357,17 +357,17 @@ namespace WirelessDevicePairingUtility
                 if (devdongle != IntPtr.Zero)
                 {
                     byte[] writedata = new byte[80];
-                    byte[] readmikadata = new byte[80];
-                    byte[] rediniklaydata = new byte[80];
-                    byte[] tddata = new byte[80];
+                    byte[] middata = new byte[80];
+                    byte[] readbackdata = new byte[80];
+                    byte[] replydata = new byte[80];
                     Array.Clear(writedata, 0, 80);
-                    Array.Clear(readmikadata, 0, 80);
-                    Array.Clear(rediniklaydata, 0, 80);
-                    Array.Clear(tddata, 0, 80);
+                    Array.Clear(middata, 0, 80);
+                    Array.Clear(readbackdata, 0, 80);
+                    Array.Clear(replydata, 0, 80);
                     int dstatus = 0;
-                    while (ii++ < 5)
+                    while (readcnt++ < 5)
                     {
-                        dstatus = device.SendCommand(devdongle, 0, Common.DeviceInformationCmdCls, Common.GetDockMIDCodeCMDID, 0, 0, 0, 5, 100, null, readmikadata);
+                        dstatus = device.SendCommand(devdongle, 0, Common.DeviceInformationCmdCls, Common.GetDockMIDCodeCMDID, 0, 0, 0, 5, 100, null, middata);
                         if (dstatus == 2)
                         {
                             dstatus = 0;
@@ -383,22 +383,22 @@ namespace WirelessDevicePairingUtility
                             if (devhandle != IntPtr.Zero)
                             {
                                 Array.Clear(writedata, 0, 80);
-                                writedata[0] = readmikadata[0];
-                                writedata[1] = readmikadata[1];
-                                writedata[2] = readmikadata[2];
-                                writedata[3] = readmikadata[3];
+                                writedata[0] = middata[0];
+                                writedata[1] = middata[1];
+                                writedata[2] = middata[2];
+                                writedata[3] = middata[3];
                                 while (sndcnt++ < 5)
                                 {
-                                    dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.SetDeviceMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, tddata);
+                                    dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.SetDeviceMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, replydata);
                                     if (dstatus == 2)
                                     {
-                                        dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.GetDeviceMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, rediniklaydata);
+                                        dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.GetDeviceMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, readbackdata);
                                         if (dstatus == 2)
                                         {
-                                            if (readmikadata[0] == rediniklaydata[0] &&
-                                                readmikadata[1] == rediniklaydata[1] &&
-                                                readmikadata[2] == rediniklaydata[2] &&
-                                                readmikadata[3] == rediniklaydata[3])
+                                            if (middata[0] == readbackdata[0] &&
+                                                middata[1] == readbackdata[1] &&
+                                                middata[2] == readbackdata[2] &&
+                                                middata[3] == readbackdata[3])
                                             {
                                                 pairsucc = true;
                                                 e.Result = 1;
@@ -421,7 +421,7 @@ namespace WirelessDevicePairingUtility
             }
             else
             {
-                IntPtr devmika = device.OpenDev(
+                IntPtr devmouse = device.OpenDev(
             Convert.ToUInt32(Common.updateInfo.GetVID(Common.updateInfo.CurDevIndex), 16),
             Convert.ToUInt32(Common.updateInfo.GetPID(Common.updateInfo.CurDevIndex), 16),
              0,//interface
@@ -430,20 +430,20 @@ namespace WirelessDevicePairingUtility
             Common.updateInfo.GetFeatureRptLen(Common.updateInfo.CurDevIndex),
             Common.updateInfo.GetInputRptLen(Common.updateInfo.CurDevIndex),
             Common.updateInfo.GetOutputRptLen(Common.updateInfo.CurDevIndex));
-                if (devmika != IntPtr.Zero)
+                if (devmouse != IntPtr.Zero)
                 {
                     byte[] writedata = new byte[80];
-                    byte[] readmikadata = new byte[80];
-                    byte[] rediniklaydata = new byte[80];
-                    byte[] tddata = new byte[80];
+                    byte[] middata = new byte[80];
+                    byte[] readbackdata = new byte[80];
+                    byte[] replydata = new byte[80];
                     Array.Clear(writedata, 0, 80);
-                    Array.Clear(readmikadata, 0, 80);
-                    Array.Clear(rediniklaydata, 0, 80);
-                    Array.Clear(tddata, 0, 80);
+                    Array.Clear(middata, 0, 80);
+                    Array.Clear(readbackdata, 0, 80);
+                    Array.Clear(replydata, 0, 80);
                     int dstatus = 0;
-                    while (ii++ < 5)
+                    while (readcnt++ < 5)
                     {
-                        dstatus = device.SendCommand(devmika, 0, Common.DeviceInformationCmdCls, Common.GetMouseMIDCodeCMDID, 0, 0, 0, 5, 100, null, readmikadata);
+                        dstatus = device.SendCommand(devmouse, 0, Common.DeviceInformationCmdCls, Common.GetMouseMIDCodeCMDID, 0, 0, 0, 5, 100, null, middata);
                         if (dstatus == 2)
                         {
                             dstatus = 0;
@@ -459,22 +459,22 @@ namespace WirelessDevicePairingUtility
                             if (devhandle != IntPtr.Zero)
                             {
                                 Array.Clear(writedata, 0, 80);
-                                writedata[0] = readmikadata[0];
-                                writedata[1] = readmikadata[1];
-                                writedata[2] = readmikadata[2];
-                                writedata[3] = readmikadata[3];
+                                writedata[0] = middata[0];
+                                writedata[1] = middata[1];
+                                writedata[2] = middata[2];
+                                writedata[3] = middata[3];
                                 while (sndcnt++ < 5)
                                 {
-                                    dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.SetDockMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, tddata);
+                                    dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.SetDockMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, replydata);
                                     if (dstatus == 2)
                                     {
-                                        dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.GetDockMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, rediniklaydata);
+                                        dstatus = device.SendCommand(devhandle, 0, Common.DeviceInformationCmdCls, Common.GetDockMIDCodeCMDID, 0, 0, 4, 5, 100, writedata, readbackdata);
                                         if (dstatus == 2)
                                         {
-                                            if (readmikadata[0] == rediniklaydata[0] &&
-                                                readmikadata[1] == rediniklaydata[1] &&
-                                                readmikadata[2] == rediniklaydata[2] &&
-                                                readmikadata[3] == rediniklaydata[3])
+                                            if (middata[0] == readbackdata[0] &&
+                                                middata[1] == readbackdata[1] &&
+                                                middata[2] == readbackdata[2] &&
+                                                middata[3] == readbackdata[3])
                                             {
                                                 pairsucc = true;
                                                 e.Result = 1;
@@ -491,8 +491,8 @@ namespace WirelessDevicePairingUtility
                             break;
                         }
                     }
-                    device.CloseDev(devmika);
-                    devmika = IntPtr.Zero;
+                    device.CloseDev(devmouse);
+                    devmouse = IntPtr.Zero;
                 }
             }
         }
