@@ -31,7 +31,7 @@ namespace WirelessDevicePairingUtility
             if (Common.updateInfo.GetPID(1) == "0904")
             {
                 //Microsoft
-                labelHeader.Text = string.Format(ResourceStr.Title.ToUpper(), "TURRET FOR XBOX ONE".ToUpper());
+                labelHeader.Text = string.Format(ResourceStr.Title.ToUpper(), "TURRET FOR XBOX ONE");
                 labelHeader.ForeColor = Common.greendarktheme;
                 Text = labelHeader.Text;
 

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
 
-using System.Net.NetworkInformation;
 using WirelessDevicePairingUtility.Properties;
 
 namespace WirelessDevicePairingUtility
@@ -53,7 +52,7 @@ namespace WirelessDevicePairingUtility
             Text = labelHeader.Text;
             if (Common.updateInfo.GetPID(1) == "0904")
             {
-                labelHeader.Text = string.Format(Resources.ResourceStr.Title.ToUpper(), "TURRET FOR XBOX ONE".ToUpper());
+                labelHeader.Text = string.Format(Resources.ResourceStr.Title.ToUpper(), "TURRET FOR XBOX ONE");
                 labelHeader.ForeColor = Common.greendarktheme;
                 Text = labelHeader.Text;
 
