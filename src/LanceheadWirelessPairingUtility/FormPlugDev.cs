@@ -543,9 +543,9 @@ namespace WirelessDevicePairingUtility
                 string message = Resources.ResourceStr.pairingfail;
                 string title = labelHeader.Text;
                 MessageBoxButtons buttons = MessageBoxButtons.RetryCancel;
-                DialogResult result1 = MessageBox.Show(message, title, buttons, MessageBoxIcon.Warning,
+                DialogResult answer = MessageBox.Show(message, title, buttons, MessageBoxIcon.Warning,
                     MessageBoxDefaultButton.Button1);
-                if (result1 == DialogResult.Retry)
+                if (answer == DialogResult.Retry)
                 {
                     //Check device connecting
                     if (Common.dongleconn && Common.mouseconn)
